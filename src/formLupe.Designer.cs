@@ -49,8 +49,8 @@ namespace formLupeSpace
 
             input[0].type = INPUT_MOUSE;
             input[0].mi.dwFlags = MOUSEEVENTF_MOVE | MOUSEEVENTF_ABSOLUTE;
-            input[0].mi.dx = lpPoint.X.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Width);
-            input[0].mi.dy = lpPoint.Y.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Height);
+            input[0].mi.dx = lpPoint.X.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Width;
+            input[0].mi.dy = lpPoint.Y.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Height;
             input[0].mi.mouseData = 0;
             input[0].mi.dwExtraInfo = 0;
             input[0].mi.time = 0;
@@ -79,8 +79,8 @@ namespace formLupeSpace
 
             input[0].type = INPUT_MOUSE;
             input[0].mi.dwFlags = MOUSEEVENTF_MOVE | MOUSEEVENTF_ABSOLUTE;
-            input[0].mi.dx = lpPoint.X.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Width);
-            input[0].mi.dy = lpPoint.Y.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Height);
+            input[0].mi.dx = lpPoint.X.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Width;
+            input[0].mi.dy = lpPoint.Y.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Height;
             input[0].mi.mouseData = 0;
             input[0].mi.dwExtraInfo = 0;
             input[0].mi.time = 0;
@@ -109,8 +109,8 @@ namespace formLupeSpace
 
             input[0].type = INPUT_MOUSE;
             input[0].mi.dwFlags = MOUSEEVENTF_MOVE | MOUSEEVENTF_ABSOLUTE;
-            input[0].mi.dx = lpPoint.X.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Width);
-            input[0].mi.dy = lpPoint.Y.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Height);
+            input[0].mi.dx = lpPoint.X.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Width;
+            input[0].mi.dy = lpPoint.Y.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Height;
             input[0].mi.mouseData = 0;
             input[0].mi.dwExtraInfo = 0;
             input[0].mi.time = 0;
@@ -156,8 +156,8 @@ namespace formLupeSpace
             //入力動作の元データを生成する
             input[0].type = INPUT_MOUSE;
             input[0].mi.dwFlags = MOUSEEVENTF_MOVE | MOUSEEVENTF_ABSOLUTE;
-            input[0].mi.dx = lpPoint.X.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Width);
-            input[0].mi.dy = lpPoint.Y.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Height);
+            input[0].mi.dx = lpPoint.X.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Width;
+            input[0].mi.dy = lpPoint.Y.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Height;
             input[0].mi.mouseData = 0;
             input[0].mi.dwExtraInfo = 0;
             input[0].mi.time = 0;
@@ -192,8 +192,8 @@ namespace formLupeSpace
             //入力動作の元データを生成する
             input[0].type = INPUT_MOUSE;
             input[0].mi.dwFlags = MOUSEEVENTF_MOVE | MOUSEEVENTF_ABSOLUTE;
-            input[0].mi.dx = lpPoint.X.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Width);
-            input[0].mi.dy = lpPoint.Y.ToInt32() * (65535 / Screen.PrimaryScreen.Bounds.Height);
+            input[0].mi.dx = lpPoint.X.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Width;
+            input[0].mi.dy = lpPoint.Y.ToInt32() * 65535 / Screen.PrimaryScreen.Bounds.Height;
             input[0].mi.mouseData = 0;
             input[0].mi.dwExtraInfo = 0;
             input[0].mi.time = 0;
