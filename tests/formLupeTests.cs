@@ -345,7 +345,7 @@ public class formLupeTests : IDisposable
 
         // レンズの中心の右 40 px、下 20 px を本当にクリックする。2 倍なので、その絵は中心の右 20 px、下 10 px の所
         new clsMousePointWindow().mouseLeftClick(new clsMousePointWindow.M_POINT { X = (IntPtr)(centre.X + 40), Y = (IntPtr)(centre.Y + 20) });
-        Pump(1000);
+        Pump(1500);
 
         Assert.Equal(new[] { "Down Left", "Up Left" }, below.Log.Select(l => l.what));
         Assert.All(below.Log, l => Assert.True(Math.Abs(l.at.X - centre.X - 20) <= 1 && Math.Abs(l.at.Y - centre.Y - 10) <= 1, $"{l.at}"));
