@@ -31,7 +31,7 @@ namespace formLupeSpace
         const int VK_SHIFT = 0x10;         // SHIFT key code
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        static extern bool GetCursorPos(ref M_POINT lpPoint);
+        static extern bool GetCursorPos(out Point lpPoint);
 
 #pragma warning disable CA1401
         [DllImport("USER32.dll", CallingConvention = CallingConvention.StdCall)]
@@ -229,7 +229,9 @@ namespace formLupeSpace
         {
             M_POINT ret = new M_POINT();
 
-            GetCursorPos(ref ret);
+            GetCursorPos(out Point p);
+            ret.X = (nint)p.X;
+            ret.Y = (nint)p.Y;
             Console.WriteLine($"X:{ret.X.ToString()} Y:{ret.Y.ToString()}");
 
             return ret;
@@ -255,7 +257,7 @@ namespace formLupeSpace
             public int mouseData;
             public int dwFlags;
             public int time;
-            public int dwExtraInfo;
+            public nint dwExtraInfo;
         }
         private struct HARDWAREINPUT
         {
@@ -264,20 +266,13 @@ namespace formLupeSpace
             public short wParamH;
         };
 
-        [StructLayout(LayoutKind.Explicit)]
+        // 共用体 (mi, ki, hi) のうち一番大きい mi だけを置く。dwExtraInfo がポインタ幅なので、mi の位置と INPUT の大きさは 32 ビットと 64 ビットで違う
+        [StructLayout(LayoutKind.Sequential)]
         private struct INPUT
         {
-            [FieldOffset(0)]
             public int type;
 
-            [FieldOffset(4)]
             public MOUSEINPUT mi;
-
-            [FieldOffset(4)]
-            public KEYBDINPUT ki;
-
-            [FieldOffset(4)]
-            public HARDWAREINPUT hi;
         };
     }
     public class formLupe : Form
@@ -322,7 +317,10 @@ namespace formLupeSpace
             {
                 try
                 {
-                    this.filebmp = new Bitmap(Image.FromFile(this.filePath));
+                    using (Image image = Image.FromFile(this.filePath))
+                    {
+                        this.filebmp = new Bitmap(image);
+                    }
                     this.bFileFlg = true;
                 }
                 catch
@@ -442,7 +440,9 @@ namespace formLupeSpace
             }
             g2.DrawImage(tempBmp, r2, r1, GraphicsUnit.Pixel);
             g2.Dispose();
+            if (this.bFileFlg == false) tempBmp.Dispose();
 
+            picDisp.Image?.Dispose();
             picDisp.Image = bmp;
             picDisp.Refresh();
         }
@@ -543,6 +543,7 @@ namespace formLupeSpace
             { //1～9倍まで
                 return;
             }
+            if (zoom < 1) zoom = 0; //0.5倍の次は1倍
             this.zoom++;
             this.toolStripMenuItem0.Text = $"-- {zoom}倍 --";
             dispLupe();
@@ -600,7 +601,11 @@ namespace formLupeSpace
                 // 画像ファイルを背景とする	
                 try
                 {
-                    this.filebmp = new Bitmap(Image.FromFile(this.filePath));
+                    using (Image image = Image.FromFile(this.filePath))
+                    {
+                        this.filebmp?.Dispose();
+                        this.filebmp = new Bitmap(image);
+                    }
                     this.bFileFlg = true;
                 }
                 catch

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -104,14 +105,16 @@ public class formLupeTests : IDisposable
     }
 
     // 次に開くモーダルのダイアログ (MessageBox, OpenFileDialog) を見つけたら act を呼ぶ。見出しを返す。
+    // Mono のファイルダイアログは縮小画像を作っている間にボタンを押されると固まるので、それには 1 秒おく。
     static List<string> OnDialog(Action<Form> act)
     {
         List<string> seen = new List<string>();
+        int ticks = 0;
         System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
         t.Tick += (s, e) =>
         {
             Form? d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
-            if (d == null) return;
+            if (d == null || (d.Controls.OfType<ComboBox>().Any() && ++ticks < 10)) return;
             t.Dispose();
             seen.Add(d.Text);
             act(d);
@@ -208,6 +211,10 @@ public class formLupeTests : IDisposable
         for (int i = 0; i < 12; i++) f.Key(Keys.Alt | Keys.D);
         Assert.Equal("-- 0.5倍 --", Menu(f)[0].Text);
         Assert.True(Shows(f, this.pattern, 0.5));
+
+        // 0.5 倍の次は 1 倍
+        f.Key(Keys.Alt | Keys.U);
+        Assert.Equal("-- 1倍 --", Menu(f)[0].Text);
     }
 
     [Fact]
@@ -272,6 +279,23 @@ public class formLupeTests : IDisposable
 
         Assert.Equal(new Point(before.X + 40, before.Y - 40), f.Location);
         Assert.True(Shows(f, this.pattern, 2));
+    }
+
+    [Fact]
+    public void DraggingOverTheScreenLetsGoOfTheBitmapsOfEachRedraw()
+    {
+        Lupe f = Start();
+        Image shown = Pic(f).Image;
+        MethodInfo move = typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance);
+        long before = Process.GetCurrentProcess().WorkingSet64;
+
+        // 1 px ずつ左右に 30 回動かす。描き直すたびに画面大の絵 (1024x768 で 3 MB) を二つ作るので、捨てないと 150 MB を越えて増える
+        for (int i = 0; i < 30; i++)
+            move.Invoke(Pic(f), new object[] { new MouseEventArgs(MouseButtons.Left, 0, i % 2 * 2 - 1, 0, 0) });
+
+        Assert.Throws<ArgumentException>(() => shown.Width);
+        long grown = Process.GetCurrentProcess().WorkingSet64 - before;
+        Assert.True(grown < 60 << 20, $"{grown >> 20} MB");
     }
 
     [Fact]

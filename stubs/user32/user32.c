@@ -19,13 +19,14 @@
 #define MOUSEEVENTF_ABSOLUTE   0x8000
 #define WHEEL_DELTA            120
 
-/* clsMousePointWindow.M_POINT : IntPtr X, Y */
-typedef struct { intptr_t X, Y; } M_POINT;
+/* Windows の POINT : LONG x, y */
+typedef struct { int32_t X, Y; } POINT;
 
-/* clsMousePointWindow.INPUT : type の後ろ、オフセット 4 に MOUSEINPUT */
-typedef struct { int dx, dy, mouseData, dwFlags, time, dwExtraInfo; } MOUSEINPUT;
+/* Windows の MOUSEINPUT と INPUT : dwExtraInfo は ULONG_PTR なので、共用体 (一番大きいのは MOUSEINPUT) の位置と INPUT の大きさは 32 ビットと 64 ビットで違う */
+typedef struct { int32_t dx, dy, mouseData; uint32_t dwFlags, time; uintptr_t dwExtraInfo; } MOUSEINPUT;
+typedef struct { uint32_t type; MOUSEINPUT mi; } INPUT;
 
-int GetCursorPos(M_POINT *lpPoint)
+int GetCursorPos(POINT *lpPoint)
 {
     Display *d = XOpenDisplay(NULL);
     if (d == NULL) return 0;
@@ -46,13 +47,15 @@ static void button(Display *d, int flags, int down, int up, unsigned int b)
     if (flags & up) XTestFakeButtonEvent(d, b, False, CurrentTime);
 }
 
-unsigned int SendInput(unsigned int nInputs, const unsigned char *pInputs, int cbSize)
+unsigned int SendInput(unsigned int nInputs, const INPUT *pInputs, int cbSize)
 {
+    /* Windows と同じく、cbSize が INPUT の大きさでなければ何もしない */
+    if (cbSize != sizeof(INPUT)) return 0;
     Display *d = XOpenDisplay(NULL);
     if (d == NULL) return 0;
     int screen = DefaultScreen(d);
     for (unsigned int i = 0; i < nInputs; i++) {
-        const MOUSEINPUT *mi = (const MOUSEINPUT *)(pInputs + (size_t)i * cbSize + 4);
+        const MOUSEINPUT *mi = &pInputs[i].mi;
         int flags = mi->dwFlags;
         if ((flags & (MOUSEEVENTF_MOVE | MOUSEEVENTF_ABSOLUTE)) == (MOUSEEVENTF_MOVE | MOUSEEVENTF_ABSOLUTE)) {
             /* 0..65535 を画面の画素に写す */
