@@ -92,6 +92,8 @@ public class formLupeTests : IDisposable
 
     static PictureBox Pic(formLupe f) => (PictureBox)f.Controls[0];
     static ToolStripItemCollection Menu(formLupe f) => Pic(f).ContextMenuStrip.Items;
+    // 絵 (PictureBox) のマウスイベントを起こす Control のメソッド
+    static MethodInfo Raise(string name) => typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
     static ToolStripMenuItem Shape(formLupe f, int i) => (ToolStripMenuItem)((ToolStripMenuItem)Menu(f)[4]).DropDownItems[i];
 
     // レンズの絵が src をレンズの中心の周りで zoom 倍にしたものか (中心と、その斜め ±30 px の升目の色で見る)
@@ -271,10 +273,9 @@ public class formLupeTests : IDisposable
     {
         Lupe f = Start(this.pattern);
         Point before = f.Location;
-        MethodInfo raise(string name) => typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
 
-        raise("OnMouseDown").Invoke(Pic(f), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0) });
-        raise("OnMouseMove").Invoke(Pic(f), new object[] { new MouseEventArgs(MouseButtons.Left, 0, 140, 60, 0) });
+        Raise("OnMouseDown").Invoke(Pic(f), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0) });
+        Raise("OnMouseMove").Invoke(Pic(f), new object[] { new MouseEventArgs(MouseButtons.Left, 0, 140, 60, 0) });
         Pump();
 
         Assert.Equal(new Point(before.X + 40, before.Y - 40), f.Location);
@@ -286,12 +287,11 @@ public class formLupeTests : IDisposable
     {
         Lupe f = Start();
         Image shown = Pic(f).Image;
-        MethodInfo move = typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance);
         long before = Process.GetCurrentProcess().WorkingSet64;
 
         // 1 px ずつ左右に 30 回動かす。描き直すたびに画面大の絵 (1024x768 で 3 MB) を二つ作るので、捨てないと 150 MB を越えて増える
         for (int i = 0; i < 30; i++)
-            move.Invoke(Pic(f), new object[] { new MouseEventArgs(MouseButtons.Left, 0, i % 2 * 2 - 1, 0, 0) });
+            Raise("OnMouseMove").Invoke(Pic(f), new object[] { new MouseEventArgs(MouseButtons.Left, 0, i % 2 * 2 - 1, 0, 0) });
 
         Assert.Throws<ArgumentException>(() => shown.Width);
         long grown = Process.GetCurrentProcess().WorkingSet64 - before;
