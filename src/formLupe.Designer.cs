@@ -565,7 +565,7 @@ namespace formLupeSpace
             dispLupe();
         }
 
-        private void toolStripMenuItem3_Click(object sender, EventArgs e)
+        private void toolStripMenuItem5_Click(object sender, EventArgs e)
         {
             // アプリケーション終了メニュークリック
             Close();
@@ -577,7 +577,7 @@ namespace formLupeSpace
             {
                 if (e.KeyCode == (Keys.U)) this.toolStripMenuItem1_Click(sender, e);
                 if (e.KeyCode == (Keys.D)) this.toolStripMenuItem2_Click(sender, e);
-                if (e.KeyCode == (Keys.E)) this.toolStripMenuItem3_Click(sender, e);
+                if (e.KeyCode == (Keys.E)) this.toolStripMenuItem5_Click(sender, e);
             }
         }
 
@@ -835,7 +835,7 @@ namespace formLupeSpace
             this.toolStripMenuItem5.Name = "toolStripMenuItem5";
             this.toolStripMenuItem5.Size = new System.Drawing.Size(123, 22);
             this.toolStripMenuItem5.Text = "終了(&E)";
-            this.toolStripMenuItem5.Click += new System.EventHandler(this.toolStripMenuItem3_Click);
+            this.toolStripMenuItem5.Click += new System.EventHandler(this.toolStripMenuItem5_Click);
             // 
             // formLupe
             // 
