@@ -203,7 +203,7 @@ namespace formLupeSpace
             input[1].mi.dwFlags = MOUSEEVENTF_WHEEL;
             input[1].mi.dx = 0;
             input[1].mi.dy = 0;
-            input[1].mi.mouseData = (int)-WHEEL_DELTA;
+            input[1].mi.mouseData = -WHEEL_DELTA;
             input[1].mi.dwExtraInfo = 0;
             input[1].mi.time = 0;
 
@@ -217,7 +217,7 @@ namespace formLupeSpace
             input2[0].mi.dwFlags = MOUSEEVENTF_WHEEL;
             input2[0].mi.dx = 0;
             input2[0].mi.dy = 0;
-            input2[0].mi.mouseData = (int)WHEEL_DELTA;
+            input2[0].mi.mouseData = WHEEL_DELTA;
             input2[0].mi.dwExtraInfo = 0;
             input2[0].mi.time = 0;
  
@@ -575,9 +575,9 @@ namespace formLupeSpace
         {
             if (e.Alt == true)
             {
-                if (e.KeyCode == (Keys.U)) this.toolStripMenuItem1_Click(sender, e);
-                if (e.KeyCode == (Keys.D)) this.toolStripMenuItem2_Click(sender, e);
-                if (e.KeyCode == (Keys.E)) this.toolStripMenuItem5_Click(sender, e);
+                if (e.KeyCode == Keys.U) this.toolStripMenuItem1_Click(sender, e);
+                if (e.KeyCode == Keys.D) this.toolStripMenuItem2_Click(sender, e);
+                if (e.KeyCode == Keys.E) this.toolStripMenuItem5_Click(sender, e);
             }
         }
 
