@@ -407,14 +407,14 @@ namespace formLupeSpace
 
             if (this.bFileFlg == false)
             {
-                double F = this.Opacity;
+                double opacity = this.Opacity;
                 this.Opacity = 0;
                 Rectangle sumen = Screen.PrimaryScreen.Bounds;
                 tempBmp = new Bitmap(sumen.Width, sumen.Height);
                 Graphics g = Graphics.FromImage(tempBmp);
                 g.CopyFromScreen(new Point(0, 0), new Point(0, 0), tempBmp.Size);
                 g.Dispose();
-                this.Opacity = F;
+                this.Opacity = opacity;
             }
 
             Bitmap bmp = new Bitmap(tempBmp.Width, tempBmp.Height);
