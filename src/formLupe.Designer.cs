@@ -679,13 +679,13 @@ namespace formLupeSpace
 
             if (this.zoom == 0.5)
             {
-                zp.X = h_half - (h_half - zp.X) * 2;
-                zp.Y = w_half - (w_half - zp.Y) * 2;
+                zp.X = w_half - (w_half - zp.X) * 2;
+                zp.Y = h_half - (h_half - zp.Y) * 2;
             }
             else
             {
-                zp.X = h_half - (int)((h_half - zp.X) / this.zoom);
-                zp.Y = w_half - (int)((w_half - zp.Y) / this.zoom);
+                zp.X = w_half - (int)((w_half - zp.X) / this.zoom);
+                zp.Y = h_half - (int)((h_half - zp.Y) / this.zoom);
             }
             mp = picDisp.PointToScreen(zp);	// 拡大顔の座標参照
 
