@@ -687,7 +687,7 @@ namespace formLupeSpace
                 zp.X = w_half - (int)((w_half - zp.X) / this.zoom);
                 zp.Y = h_half - (int)((h_half - zp.Y) / this.zoom);
             }
-            mp = picDisp.PointToScreen(zp);	// 拡大顔の座標参照
+            mp = picDisp.PointToScreen(zp);	// 拡大前の座標参照
 
             clsMousePointWindow.M_POINT m_point = new clsMousePointWindow.M_POINT();
 
